@@ -54,7 +54,7 @@ public static class Program {
 			}
 		}
 		if(!readable) {
-			return "Type KEYS FRAMES: KeyCode names joined by '+', or - for none, e.g. W+D 30\n";
+			return "Type KEYS FRAMES, as W+D 30 or - 90\n";
 		}
 		Input.held.Clear();
 		Input.held.UnionWith(keys);

@@ -1,6 +1,5 @@
 // A plain stand-in of the Unity engine, which no registry serves: only the members that src/ and the
-// start call. There is no renderer: GUI.Box keeps the texts of the frame and Texture2D its pixels.
-// Application.Frame and Application.levels are the host's part, which the start drives.
+// start call. There is no renderer: GUI.Box keeps the frame's texts and Texture2D its pixels.
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -42,7 +41,7 @@ namespace UnityEngine {
 		public static Color white { get { return new Color(1, 1, 1); } }
 	}
 
-	// Nothing is drawn, so a rectangle has nowhere to be placed.
+	// Nothing is drawn, so a rectangle places nothing.
 	public struct Rect {
 		public Rect(float x, float y, float width, float height) {}
 	}
@@ -59,8 +58,7 @@ namespace UnityEngine {
 			return p;
 		}
 
-		// Gradient noise: each lattice corner gets one of four diagonal gradients, blended with a
-		// smooth fade; the result, within -1..1, is mapped onto 0..1.
+		// Gradient noise: each lattice corner has one of four diagonal gradients; -1..1 maps onto 0..1.
 		public static float PerlinNoise(float x, float y) {
 			int xi = (int)System.MathF.Floor(x), yi = (int)System.MathF.Floor(y);
 			float fx = x - xi, fy = y - yi, u = Fade(fx), v = Fade(fy);
@@ -189,7 +187,7 @@ namespace UnityEngine {
 		public void Rotate(Vector3 eulerAngles) { m_angle += eulerAngles.z; }
 
 		public void Translate(Vector3 translation) {
-			float cos = System.MathF.Cos(m_angle * System.MathF.PI / 180), sin = System.MathF.Sin(m_angle * System.MathF.PI / 180);
+			(float sin, float cos) = System.MathF.SinCos(m_angle * System.MathF.PI / 180);
 			position += new Vector3(translation.x * cos - translation.y * sin, translation.x * sin + translation.y * cos, translation.z);
 		}
 	}
@@ -243,8 +241,7 @@ namespace UnityEngine {
 		// The level is laid out anew when the frame ends.
 		public static void LoadLevel(string name) { m_loading = name; }
 
-		// One frame of the engine: every script not yet started gets Start, then each live one
-		// Update, then OnGUI.
+		// The engine's frame, for the start: Start where not yet called, then Update, then OnGUI.
 		public static void Frame(float deltaTime) {
 			Time.deltaTime = deltaTime;
 			Time.time += deltaTime;
