@@ -122,9 +122,10 @@ namespace UnityEngine {
 
 		public static T[] FindObjectsOfType<T>() where T : Component {
 			List<T> found = new List<T>();
-			foreach(GameObject gameObject in GameObject.m_level.ToArray()) {
+			foreach(GameObject gameObject in GameObject.m_level) {
+				if(!gameObject) continue;
 				foreach(Component component in gameObject.m_components) {
-					if(gameObject && component is T t) found.Add(t);
+					if(component is T t) found.Add(t);
 				}
 			}
 			return found.ToArray();
