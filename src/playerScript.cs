@@ -97,12 +97,10 @@ public class playerScript : MonoBehaviour {
 	}
 	
 	int RandomGen(int min, int max) {
-		int ret = Random.Range(min, max);
-		return ret;
+		return Random.Range(min, max);
 	}
 	float RandomGen(float min, float max) {
-		float ret = Random.Range(min, max);
-		return ret;
+		return Random.Range(min, max);
 	}
 	
 	/// <summary>

@@ -47,11 +47,9 @@ public class sunScript : MonoBehaviour {
 		}
 	}
 	int RandomGen(int min, int max) {
-		int ret = Random.Range(min, max);
-		return ret;
+		return Random.Range(min, max);
 	}
 	float RandomGen(float min, float max) {
-		float ret = Random.Range(min, max);
-		return ret;
+		return Random.Range(min, max);
 	}
 }
