@@ -14,7 +14,7 @@ public class sMBHScript : MonoBehaviour {
 		m_style.normal.textColor = Color.white;
 		
 		// 4.4 units per second, slower than the player's starting speed of 6.
-		m_speed = 44.0f / 10.0f;
+		m_speed = 4.4f;
 
 		m_blackHole = GameObject.Find("blackHole");
 		m_player = GameObject.Find("player");
