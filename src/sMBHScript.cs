@@ -24,7 +24,7 @@ public class sMBHScript : MonoBehaviour {
 	void Update () {
 		transform.Rotate(new Vector3(0.0f,0.0f,24.0f * 60) * Time.deltaTime);
 		if(m_blackHole && m_player && !m_dead) {
-			transform.position = Vector3.MoveTowards(transform.position, new Vector3(m_blackHole.transform.position.x, m_blackHole.transform.position.y, m_blackHole.transform.position.z), m_speed * Time.deltaTime);
+			transform.position = Vector3.MoveTowards(transform.position, m_blackHole.transform.position, m_speed * Time.deltaTime);
 			
 			// Contact range grows with this object's own scale; whoever is larger at contact
 			// survives, and equal size counts as the rival losing.
