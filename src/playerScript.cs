@@ -123,7 +123,7 @@ public class playerScript : MonoBehaviour {
 		m_blackHole.transform.localScale += new Vector3(-1,-1,-1) * Time.deltaTime;
 		
 		if(m_blackHole.transform.localScale.x <= 0) {
-			Destroy(m_blackHole.gameObject);
+			Destroy(m_blackHole);
 		}
 	}
 	

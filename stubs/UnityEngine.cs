@@ -143,7 +143,6 @@ namespace UnityEngine {
 			AddComponent<Transform>();
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public Transform transform { get { return (Transform)m_components[0]; } }
 		public static GameObject Find(string name) { return m_level.Find(o => o && o.name == name); }
 
