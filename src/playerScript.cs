@@ -26,7 +26,7 @@ public class playerScript : MonoBehaviour {
 		m_blackHole.transform.parent = null;
 		
 		m_style = new GUIStyle[2];
-		for(int i = 0; i < 2; i++) {
+		for(int i = 0; i < m_style.Length; i++) {
 			m_style[i] = new GUIStyle();
 		}
 		m_style[0].normal.textColor = Color.white;
@@ -128,7 +128,7 @@ public class playerScript : MonoBehaviour {
 	}
 	
 	void OnGUI() {
-		for(int i = 0; i < 2; i++) {
+		for(int i = 0; i < m_style.Length; i++) {
 			// Font size follows screen area; at 1920x1080 this gives 124.
 			m_style[i].fontSize = (int)(Screen.height * Screen.width * 0.00006f);
 		}
